@@ -1,5 +1,4 @@
 using Kamolika.Python.Configuration;
-using Kamolika.Python.core;
 using ZaldaRo.Indian;
 using ZaldaRo.Lipika.Config;
 using ZaldaRo.Lipika.GUI;

@@ -1,4 +1,3 @@
-using Kamolika.Python.Helpers;
 using System;
 using System.Threading.Tasks;
 
@@ -45,6 +44,11 @@ namespace Kamolika.Python
             dynamic results = InnerPythonModule.ToDynamic().debug(line);
 
             return results.As<string>();
+        }
+
+        public string Ping(string line)
+        {
+            return DebugLine(line);
         }
         public async Task<string> GenerateTextByFreeformPromptAsync(string prompt)
         {

@@ -55,7 +55,7 @@ namespace Kamolika.Python
             });
         }
 
-        public object ToDynamic(Action<string> callback = null)
+        public dynamic ToDynamic(Action<string> callback = null)
         {
             return this;
         }

@@ -73,7 +73,7 @@ namespace Kamolika.Python
                     Runtime.PythonDLL = _config.LocationOfPythonDLLInTheDisk;
 
                     var site_packages = virtualenv_path + @";" + virtualenv_path + @"\Lib\site-packages;" + virtualenv_path + @"\Lib";
-                    PythonEngine.PythonPath = PythonEngine.PythonPath + ";" + site_packages;
+                    if (!string.IsNullOrEmpty(PythonEngine.PythonPath)) PythonEngine.PythonPath = PythonEngine.PythonPath + ";" + site_packages;
                     Console.WriteLine("Python found: {0}", PythonEngine.PythonPath);
                 }
                 catch (Exception e)
@@ -182,10 +182,7 @@ namespace Kamolika.Python
             dynamic result = null;
             await Task.Run(() =>
             {
-                // The arguments are converted here without the GIL and then converted again inside
-                // CallPythonModule.
-                PyObject[] arguments = args != null && args.Length > 0 ? args.Select(x => x.ToPython()).ToArray() : new PyObject[] { };
-                result = CallPythonModule(fullFileName, functionName, arguments);
+                result = CallPythonModule(fullFileName, functionName, args);
             });
 
             return result;

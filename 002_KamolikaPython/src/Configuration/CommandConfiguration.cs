@@ -1,13 +1,12 @@
-using Kamolika.Python.IO.WinApp;
 using System;
 using System.Diagnostics;
 using System.Linq;
 using System.Text;
 
-using Console = Kamolika.Python.IO.WinApp.Console;
-
 namespace Kamolika.Python.Configuration
 {
+    using static Kamolika.Python.IO.WinApp;
+
     public class CommandConfiguration
     {
         public KeyMapList Commands { get; set; } = new KeyMapList();

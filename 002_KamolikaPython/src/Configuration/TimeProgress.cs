@@ -1,11 +1,10 @@
 using System;
 using System.Timers;
-using Kamolika.Python.IO.WinApp;
-
-using Console = Kamolika.Python.IO.WinApp.Console;
 
 namespace Kamolika.Python.Configuration
 {
+    using static Kamolika.Python.IO.WinApp;
+
     /// <summary>
     /// Counts timer ticks so elapsed time can be estimated as TickCount × IntervalInMilliSeconds,
     /// for example 25 ticks × 100 ms = 2500 ms.
