@@ -1,3 +1,4 @@
+using Kamolika.Python;
 using ZaldaRo.ML.Data;
 using ZaldaRo.Word.Config;
 using ZaldaRo.WindowsKeyMapper.Controller;
@@ -26,6 +27,26 @@ namespace ZaldaRo.Lipika
             return Config;
         }
         public ConfigOption Config { get; set; }
+
+        private IGPT4Service gpt;
+
+        /// <summary>
+        /// The Kamolika runtime, started on first use from the settings PythonHome (the Python
+        /// library file), PythonEnvironment (PYTHONHOME) and PythonScript.
+        /// </summary>
+        public IGPT4Service GPT
+        {
+            get
+            {
+                this.gpt ??= new GPT4Python(new PythonConfiguration
+                {
+                    LocationOfPythonDLLInTheDisk = this.Config.GetSetting("PythonHome"),
+                    EnvironmentPath = this.Config.GetSetting("PythonEnvironment"),
+                    RootPythonFile = this.Config.GetSetting("PythonScript")
+                });
+                return this.gpt;
+            }
+        }
 
 
         public IWordManager GetWordManager()

@@ -6,7 +6,6 @@ using ZaldaRo.Lipika.GUI.Controls;
 using ZaldaRo.Lipika.Model;
 using ZaldaRo.ML.Builder;
 using ZaldaRo.Word.Config;
-using ZaldaRo.Word.Tools;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
@@ -647,7 +646,7 @@ public partial class NotePad : Window, INotifyPropertyChanged
     }
     private void ContextPanel_Click(object sender, RoutedEventArgs e)
     {
-
+        ToggleContextPanel();
     }
     #region Keyboard or Mouse Events
     private async void TxtNotepad_KeyUp(object sender, KeyEventArgs e)

@@ -1,10 +1,7 @@
 using ZaldaRo.Word.Config;
 using ZaldaRo.WindowsKeyMapper;
-using ZaldaRo.WindowsKeyMapper.Keyboard.GUI;
 using System;
 using System.Windows;
-using QuadeTia.Core.Collection;
-using QuadeTia.Core.Diagnostic;
 
 namespace ZaldaRo.Lipika.GUI
 {
@@ -50,7 +47,7 @@ namespace ZaldaRo.Lipika.GUI
             }
             catch (Exception ex)
             {
-                QuadeTia.Core.Diagnostic.Console.WriteError(ex, true);
+                XZen.Core.Diagnostic.Console.WriteError(ex, true);
             }
         }
     }

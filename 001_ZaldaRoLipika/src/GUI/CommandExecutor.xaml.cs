@@ -2,10 +2,9 @@ using ZaldaRo.Word.Config;
 using System;
 using System.Diagnostics;
 using System.Threading;
-using QuadeTia.Core;
 using CancellationTokenSource = System.Threading.CancellationTokenSource;
 using Task = System.Threading.Tasks.Task;
-using QuadeTia.Blogger.Utility;
+using XZen.Blogger.Utility;
 using Action = System.Action;
 
 namespace ZaldaRo.Lipika.GUI

@@ -5,7 +5,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;
-using XZen.Core;
+using Diagnostic = XZen.Core.Diagnostic;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using KeyboardExtension = Lipika.NET48.Keyboard.GUI.ConfigurationExtension;

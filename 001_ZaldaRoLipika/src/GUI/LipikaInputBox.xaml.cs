@@ -1,9 +1,8 @@
-using ZaldaRo.Lipika.Container;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;
-using XZen.Core.Diagnostic;
+using Console = XZen.Core.Diagnostic.Console;
 
 namespace ZaldaRo.Lipika.GUI
 {

@@ -1,8 +1,7 @@
-using ZaldaRo.Lipika.Container;
 using System;
 using System.Windows;
 using System.Windows.Interop;
-using XZen.Core.Diagnostic;
+using Console = XZen.Core.Diagnostic.Console;
 
 namespace ZaldaRo.Lipika.GUI
 {

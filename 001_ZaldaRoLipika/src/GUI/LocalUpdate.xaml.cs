@@ -4,7 +4,6 @@ using ZaldaRo.Word.IO;
 using System;
 using System.Diagnostics;
 using System.Windows;
-using QuadeTia.Core.Security;
 using FolderBrowserDialog = System.Windows.Forms.FolderBrowserDialog;
 using DialogResult = System.Windows.Forms.DialogResult;
 using Environment = System.Environment;

@@ -1,11 +1,6 @@
-using ZaldaRo.Text;
 using System.Configuration;
 using System.Windows;
-using QuadeTia.Blogger.Models;
-using QuadeTia.Core;
 using ZaldaRo.Word.Config;
-using QuadeTia.Core.Security;
-using QuadeTia.Contract.Model;
 
 
 namespace ZaldaRo.Lipika.GUI

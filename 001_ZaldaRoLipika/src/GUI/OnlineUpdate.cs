@@ -1,6 +1,5 @@
 using ZaldaRo.Lipika.Config;
 using ZaldaRo.Word.Config;
-using ZaldaRo.Word.Config.Reader;
 using ZaldaRo.Word.IO;
 using System;
 using System.IO.Compression;

@@ -1,6 +1,4 @@
 using ZaldaRo.Lipika.Controller;
-using ZaldaRo.Lipika.Data;
-using ZaldaRo.Lipika.ML;
 using ZaldaRo.ML;
 using ZaldaRo.WindowsKeyMapper;
 using ZaldaRo.WindowsKeyMapper.Controller;

@@ -1,5 +1,5 @@
 using ZaldaRo.ML.Builder;
-using XZen.Core.Data;
+using ZaldaRo.Data;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;

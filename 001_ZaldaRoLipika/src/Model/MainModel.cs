@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using QuadeTia.Blogger.Models;
+using XZen.Blogger.Models;
 
 namespace ZaldaRo.Lipika.Model
 {

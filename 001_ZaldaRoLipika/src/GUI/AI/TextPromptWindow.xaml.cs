@@ -87,7 +87,7 @@ namespace ZaldaRo.Lipika.GUI.AI
             // Create a custom Image
             Image image = new Image();
             image.Source = new System.Windows.Media.Imaging.BitmapImage(
-                new Uri("pack://application:,,/Resources/" + imagePath));
+                new Uri("pack://application:,,,/Resources/" + imagePath));
             image.Width = 16;
             image.Height = 16;
 

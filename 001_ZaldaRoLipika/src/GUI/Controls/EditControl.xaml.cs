@@ -1,4 +1,3 @@
-using Lipi_Solid;
 using System.Windows.Controls;
 
 

@@ -7,7 +7,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using XZen.Blogger.Models;
-using XZen.Blogger.Service;
 
 namespace ZaldaRo.Lipika.GUI.Controls
 {
