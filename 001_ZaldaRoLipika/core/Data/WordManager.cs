@@ -93,12 +93,7 @@ namespace ZaldaRo.ML.Data
 
         public List<LikeWord> GetRhymingWords(string word, int[] sizes)
         {
-            return this.counts.Keys
-                .Where(x => x != word && sizes.Contains(this.GetAksharCount(x)))
-                .Select(x => this.Like(x, this.TestRhymingWords(word, x), 0))
-                .Where(x => x.Rank > 0)
-                .OrderByDescending(x => x.Rank).ThenByDescending(x => this.counts[x.Word])
-                .ToList();
+            return this.Rhymes(word, this.counts.Keys.Where(x => x != word && sizes.Contains(this.GetAksharCount(x)))).ToList();
         }
 
         public int TestRhymingWords(string word, string other)
@@ -161,11 +156,7 @@ namespace ZaldaRo.ML.Data
 
         public Task<List<LikeWord>> SearchWordsByPrefixSuffixSizeRhyme(string word, string prefix, string suffix, int[] size, int take)
         {
-            return Task.Run(() => this.Search(word, prefix, suffix, size)
-                .Select(x => this.Like(x, this.TestRhymingWords(word, x), 0))
-                .Where(x => x.Rank > 0)
-                .OrderByDescending(x => x.Rank).ThenByDescending(x => this.counts[x.Word])
-                .Take(take).ToList());
+            return Task.Run(() => this.Rhymes(word, this.Search(word, prefix, suffix, size)).Take(take).ToList());
         }
 
         public IEnumerable<LikeWord> GetAllWords()
@@ -282,6 +273,16 @@ namespace ZaldaRo.ML.Data
                 .Take(take)
                 .Select(x => this.Like(x.Word, x.Distance, 1.0 - (double)x.Distance / Math.Max(1, Math.Max(word.Length, x.Word.Length))))
                 .ToList();
+        }
+
+        /// <summary>
+        /// The words that rhyme with word, Rank being the rhyme rank, highest first.
+        /// </summary>
+        private IEnumerable<LikeWord> Rhymes(string word, IEnumerable<string> words)
+        {
+            return words.Select(x => this.Like(x, this.TestRhymingWords(word, x), 0))
+                .Where(x => x.Rank > 0)
+                .OrderByDescending(x => x.Rank).ThenByDescending(x => this.counts[x.Word]);
         }
 
         private IEnumerable<string> Search(string except, string prefix, string suffix, int[] size)
