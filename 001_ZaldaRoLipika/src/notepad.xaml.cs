@@ -678,7 +678,7 @@ public partial class NotePad : Window, INotifyPropertyChanged
         else
         {
             string currentLine = txtNotepad.GetCurrentLine();
-            txtCurrentLine.AppendTextThreadSafe(currentLine);
+            txtCurrentLine.Text = currentLine;
             await ShowContexualWords();
         }
     }
@@ -692,7 +692,7 @@ public partial class NotePad : Window, INotifyPropertyChanged
             string word = this.txtNotepad.GetCurrentWord();
             ViewModel.Word = word;
             string currentline = txtNotepad.GetCurrentLine();
-            txtCurrentLine.AppendTextThreadSafe(currentline);
+            txtCurrentLine.Text = currentline;
         }
         else
             selectedChange.Debounce(1000, (p) =>

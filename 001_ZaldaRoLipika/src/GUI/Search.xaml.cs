@@ -119,7 +119,7 @@ namespace ZaldaRo.Lipika.GUI
 
             try
             {
-                this.txtConsole.AppendTextThreadSafe("Started search prefix words");
+                this.txtConsole.AppendTextThreadSafe(Environment.NewLine + "Started search prefix words");
                 string position = this.cmbPosition.SelectionBoxItem.ToString();
                 int size = this.txtSize.Text.ToInt();
                 string word = this.txtWord.Text;
@@ -129,17 +129,17 @@ namespace ZaldaRo.Lipika.GUI
                     List<LikeWord> list = this.wordManager.GetWordByPrefix(word, 100);
                     foreach (var w in list)
                     {
-                        this.txtConsole.AppendTextThreadSafe(w.Word);
+                        this.txtConsole.AppendTextThreadSafe(Environment.NewLine + w.Word);
                     }
                 }
             }
             catch (Exception ex)
             {
-                this.txtConsole.AppendTextThreadSafe("Error in searching prefix words:" + ex.Message);
+                this.txtConsole.AppendTextThreadSafe(Environment.NewLine + "Error in searching prefix words:" + ex.Message);
             }
             finally
             {
-                this.txtConsole.AppendTextThreadSafe("Ended search prefix words");
+                this.txtConsole.AppendTextThreadSafe(Environment.NewLine + "Ended search prefix words");
             }
         }
 

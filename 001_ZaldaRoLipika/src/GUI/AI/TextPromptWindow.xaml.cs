@@ -418,14 +418,16 @@ namespace ZaldaRo.Lipika.GUI.AI
         /// </summary>
         private async void btnOK_Click(object sender, RoutedEventArgs e)
         {
-            DialogResult = true;
             this.GeneratedText = this.richPoetryText.GetText();
             if (string.IsNullOrEmpty(GeneratedText))
             {
                 this.GeneratedText = await this.WritePoetry();
             }
             if (!string.IsNullOrEmpty(GeneratedText))
+            {
+                DialogResult = true;
                 Hide();
+            }
         }
     }
 }
