@@ -86,8 +86,8 @@ namespace Kamolika.Python
         }
 
         /// <summary>
-        /// Any failure is swallowed and returns false, which the binder reports as a missing
-        /// member.
+        /// A Python error reaches the caller as it is; any other failure returns false, which the
+        /// binder reports as a missing member.
         /// </summary>
         public override bool TryInvokeMember(
            InvokeMemberBinder binder, object[] args, out object result)
@@ -98,7 +98,7 @@ namespace Kamolika.Python
                 result = output;
                 return true;
             }
-            catch
+            catch (Exception e) when (!(e is PythonException))
             {
                 result = null;
                 return false;

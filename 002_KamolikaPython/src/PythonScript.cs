@@ -14,6 +14,8 @@ namespace Kamolika.Python
     {
         protected PythonConfiguration _config;
 
+        private static object initLock = new object();
+
         /// <summary>
         /// In memory dict for caching previously loaded module
         /// </summary>
@@ -39,65 +41,68 @@ namespace Kamolika.Python
 
         public void InitializePython(string absoluteVirtualEnvironmentPath)
         {
-            // The static flag is not locked, so two instances created at the same time can both
-            // try to initialize.
-            if (!PythonConfiguration.IsPythonRuntimeInitialized)
+            // The lock lets only one instance initialize, even when several are created at
+            // the same time.
+            lock (initLock)
             {
-                if (string.IsNullOrEmpty(_config.LocationOfPythonDLLInTheDisk))
+                if (!PythonConfiguration.IsPythonRuntimeInitialized)
                 {
-                    throw new Exception("Your python runtime is missing. Please include 'LocationOfPythonDLLInTheDisk' in your config");
-                }
+                    if (string.IsNullOrEmpty(_config.LocationOfPythonDLLInTheDisk))
+                    {
+                        throw new Exception("Your python runtime is missing. Please include 'LocationOfPythonDLLInTheDisk' in your config");
+                    }
 
-                //Concatenate the virtual environment path with the python dll and packages
-                try
-                {
-                    var absPath = new DirectoryInfo(absoluteVirtualEnvironmentPath);
-                    var virtualenv_path = Path.Combine(absPath.FullName);
-                    string sPath = System.Environment.GetEnvironmentVariable("PATH");
+                    //Concatenate the virtual environment path with the python dll and packages
+                    try
+                    {
+                        var absPath = new DirectoryInfo(absoluteVirtualEnvironmentPath);
+                        var virtualenv_path = Path.Combine(absPath.FullName);
+                        string sPath = System.Environment.GetEnvironmentVariable("PATH");
 
-                    //classic windoows
-                    string sNew = Path.Join(virtualenv_path, @"Scripts");
+                        //classic windoows
+                        string sNew = Path.Join(virtualenv_path, @"Scripts");
 
-                    // The Scripts folder goes in front of PATH so the environment's executables
-                    // are found before any system install.
-                    System.Environment.SetEnvironmentVariable("PATH", sNew + ";" + sPath);
-                    //Add the 3 lines for virtualenv path in Python Engine Path
-                    Environment.SetEnvironmentVariable("VIRTUAL_ENV", virtualenv_path);
-                    // PYTHONHOME must be set before PythonEngine.Initialize, because the
-                    // interpreter reads it only at startup.
-                    Environment.SetEnvironmentVariable("PYTHONHOME", virtualenv_path, EnvironmentVariableTarget.Process);
-                    // PythonPath means path to all required packages including default 'lib' packages. 'Lib' is required but 'Lib/site-packages' is optional
-                    Environment.SetEnvironmentVariable("PYTHONPATH", virtualenv_path + @"\Lib\site-packages;" + virtualenv_path + @"\Lib", EnvironmentVariableTarget.Process);
+                        // The Scripts folder goes in front of PATH so the environment's executables
+                        // are found before any system install.
+                        System.Environment.SetEnvironmentVariable("PATH", sNew + ";" + sPath);
+                        //Add the 3 lines for virtualenv path in Python Engine Path
+                        Environment.SetEnvironmentVariable("VIRTUAL_ENV", virtualenv_path);
+                        // PYTHONHOME must be set before PythonEngine.Initialize, because the
+                        // interpreter reads it only at startup.
+                        Environment.SetEnvironmentVariable("PYTHONHOME", virtualenv_path, EnvironmentVariableTarget.Process);
+                        // PythonPath means path to all required packages including default 'lib' packages. 'Lib' is required but 'Lib/site-packages' is optional
+                        Environment.SetEnvironmentVariable("PYTHONPATH", virtualenv_path + @"\Lib\site-packages;" + virtualenv_path + @"\Lib", EnvironmentVariableTarget.Process);
 
-                    //where the python is located in the disk
-                    Runtime.PythonDLL = _config.LocationOfPythonDLLInTheDisk;
+                        //where the python is located in the disk
+                        Runtime.PythonDLL = _config.LocationOfPythonDLLInTheDisk;
 
-                    var site_packages = virtualenv_path + @";" + virtualenv_path + @"\Lib\site-packages;" + virtualenv_path + @"\Lib";
-                    if (!string.IsNullOrEmpty(PythonEngine.PythonPath)) PythonEngine.PythonPath = PythonEngine.PythonPath + ";" + site_packages;
-                    Console.WriteLine("Python found: {0}", PythonEngine.PythonPath);
-                }
-                catch (Exception e)
-                {
-                    throw new Exception("Check your python path.", e);
-                }
+                        var site_packages = virtualenv_path + @";" + virtualenv_path + @"\Lib\site-packages;" + virtualenv_path + @"\Lib";
+                        if (!string.IsNullOrEmpty(PythonEngine.PythonPath)) PythonEngine.PythonPath = PythonEngine.PythonPath + ";" + site_packages;
+                        Console.WriteLine("Python found: {0}", PythonEngine.PythonPath);
+                    }
+                    catch (Exception e)
+                    {
+                        throw new Exception("Check your python path.", e);
+                    }
 
-                //initialize the python engine
-                try
-                {
-                    PythonEngine.Initialize();
+                    //initialize the python engine
+                    try
+                    {
+                        PythonEngine.Initialize();
 
-                    // The flag is set before BeginAllowThreads, so a failure there still leaves
-                    // the engine marked as initialized.
-                    PythonConfiguration.IsPythonRuntimeInitialized = true;
+                        // The flag is set before BeginAllowThreads, so a failure there still leaves
+                        // the engine marked as initialized.
+                        PythonConfiguration.IsPythonRuntimeInitialized = true;
 
-                    // This releases the GIL from the starting thread. From here on, every call
-                    // into Python must take Py.GIL().
-                    PythonEngine.BeginAllowThreads();
-                    Console.WriteLine("Python Initialized: {0}", PythonEngine.PythonPath);
-                }
-                catch (Exception e)
-                {
-                    throw new Exception("Python failure", e);
+                        // This releases the GIL from the starting thread. From here on, every call
+                        // into Python must take Py.GIL().
+                        PythonEngine.BeginAllowThreads();
+                        Console.WriteLine("Python Initialized: {0}", PythonEngine.PythonPath);
+                    }
+                    catch (Exception e)
+                    {
+                        throw new Exception("Python failure", e);
+                    }
                 }
             }
         }

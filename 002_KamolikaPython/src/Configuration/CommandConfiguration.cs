@@ -71,8 +71,7 @@ namespace Kamolika.Python.Configuration
             if (string.IsNullOrEmpty(value)) return "";
 
             var setting = value.Trim().ToLower();
-            // The lookup uses the untrimmed, original-case value, and keys match case-sensitively.
-            return Commands.GetString(value);
+            return Commands.GetString(setting);
 
         }
 

@@ -21,6 +21,8 @@ namespace Kamolika.Python.Configuration
 
         private System.Timers.Timer timer;
 
+        private object lck = new object();
+
         public TimeProgress()
         {
 
@@ -48,8 +50,11 @@ namespace Kamolika.Python.Configuration
                     // Elapsed fires on a thread-pool thread, so the count increment and the
                     // callback run off the caller's thread.
                     Console.Write(e.SignalTime);
-                    // This increment is not atomic and can lose a tick if handlers overlap.
-                    TickCount = TickCount + 1;
+                    // Handlers can overlap, so the increment is locked to keep every tick.
+                    lock (lck)
+                    {
+                        TickCount = TickCount + 1;
+                    }
                     if (OnTimeProgress != null)
                     {
                         this.OnTimeProgress(this);

@@ -48,14 +48,15 @@ namespace Kamolika.Python.IO
         }
 
         /// <summary>
-        /// Disposes the shared timer for this EventName but leaves it in the tracker, so a later
-        /// Start returns the disposed instance.
+        /// Disposes the shared timer for this EventName and removes it from the tracker, so a
+        /// later Start creates a new one.
         /// </summary>
         public void Dispose()
         {
             if (ProgressTracker.ContainsKey(EventName))
             {
                 ProgressTracker[EventName]?.Dispose();
+                ProgressTracker.Remove(EventName);
             }
         }
 

@@ -21,7 +21,7 @@ namespace Kamolika.Python.IO
         CallFailure, //->104
 
         //DB Events
-        DDL_UPDATED = 100,
+        DDL_UPDATED = 300,
         DDL_FAILED,
         DDL_EXECUTED,
 
