@@ -222,7 +222,7 @@ public partial class NotePad : Window, INotifyPropertyChanged
             }
             catch (Exception ex)
             {
-
+                LipikaMessageBox.Show(ex.Message);
             }
             finally
             {
@@ -455,11 +455,11 @@ public partial class NotePad : Window, INotifyPropertyChanged
                 StartUIEvent();
                 // The counter is raised inside the background task, so two calls arriving together
                 // can both pass the guard above before either increments it.
-                ContextInQueue++;
-                var nextWords = Setup.Instance.WordManager.NextWord(ViewModel.Word, 20).Take(20).ToList();
-                var otherWords = Setup.Instance.WordManager.PreviousWord(ViewModel.Word, 20).Take(20).ToList();
-                var rhymingWords = Setup.Instance.WordManager.GetRhymingWords(ViewModel.Word, new int[] { 1, 2, 3, 4, 5, 6 }); // New list with updated rhyming words
-                var suggestionWords = Setup.Instance.WordManager.GetWordSuggestion(ViewModel.Word, 20, 5).Take(20).ToList();
+                System.Threading.Interlocked.Increment(ref ContextInQueue);
+                var nextWords = Setup.Instance.WordManager.NextWord(word, 20).Take(20).ToList();
+                var otherWords = Setup.Instance.WordManager.PreviousWord(word, 20).Take(20).ToList();
+                var rhymingWords = Setup.Instance.WordManager.GetRhymingWords(word, new int[] { 1, 2, 3, 4, 5, 6 }); // New list with updated rhyming words
+                var suggestionWords = Setup.Instance.WordManager.GetWordSuggestion(word, 20, 5).Take(20).ToList();
 
                 // Rhymes of rank 1 are dropped, the rest ordered by rank high to low, ties broken
                 // by shorter word first, then cut to 20.
@@ -493,7 +493,7 @@ public partial class NotePad : Window, INotifyPropertyChanged
                 StopUIEvent();
                 // The decrement sits in finally so a failed lookup still frees its slot; without
                 // it the panel would stop refreshing after two errors.
-                ContextInQueue--;
+                System.Threading.Interlocked.Decrement(ref ContextInQueue);
             }
 
         });
@@ -508,7 +508,7 @@ public partial class NotePad : Window, INotifyPropertyChanged
         {
             try
             {
-                ContextInQueue++;
+                System.Threading.Interlocked.Increment(ref ContextInQueue);
                 var rhymingWords = Setup.Instance.WordManager.GetRhymingWords(ViewModel.Word, new int[] { 1, 2, 3, 4, 5, 6 }); // New list with updated rhyming words
                 rhymingWords = rhymingWords
                    .Where(x => x.Rank > 1) // Remove words with Rank 1
@@ -519,7 +519,6 @@ public partial class NotePad : Window, INotifyPropertyChanged
                 ViewModel.Rhymers.Clear();
 
                 rhymingWords.ForEach(x => { ViewModel.Rhymers.Add(x); });
-                StopUIEvent();
 
             }
             catch (Exception ex)
@@ -528,7 +527,8 @@ public partial class NotePad : Window, INotifyPropertyChanged
             }
             finally
             {
-                ContextInQueue--;
+                StopUIEvent();
+                System.Threading.Interlocked.Decrement(ref ContextInQueue);
             }
 
         }));
@@ -540,6 +540,7 @@ public partial class NotePad : Window, INotifyPropertyChanged
         StartUIEvent();
         if (SuggestInQueue > 1)
         {
+            StopUIEvent();
             UpdateStatus("Operation in progress");
         }
         else
@@ -558,7 +559,6 @@ public partial class NotePad : Window, INotifyPropertyChanged
                     nextWords.ForEach(x => { ViewModel.NextWords.Add(x); });
                     otherWords.ForEach(x => { ViewModel.PreviousWords.Add(x); });
                     suggestionWords.ForEach(x => { ViewModel.Suggestions.Add(x); });
-                    StopUIEvent();
                 }
                 catch (Exception ex)
                 {
@@ -566,6 +566,7 @@ public partial class NotePad : Window, INotifyPropertyChanged
                 }
                 finally
                 {
+                    StopUIEvent();
                     SuggestInQueue--;
                 }
 
@@ -845,8 +846,8 @@ public partial class NotePad : Window, INotifyPropertyChanged
             var _kamolika = new Poetry.LocalKamolika(Setup.Instance.WordManager);
             var poem = await _kamolika.WritePoem(Buildconfig).ConfigureAwait(true);
 
-                // StopUIEvent runs inside the queued action, so if WritePoem throws there the
-                // progress bar is not stopped.
+                // StopUIEvent runs inside the queued action; if WritePoem throws, the catch stops
+                // the progress bar.
                 ThreadSafe(new Action(() =>
                 {
                     WritePoem(poem.Lines.ToList());
@@ -857,6 +858,7 @@ public partial class NotePad : Window, INotifyPropertyChanged
         catch (Exception ex)
         {
             LogLine("Error happened on : Custom poetry: " + ex.ToString());
+            StopUIEvent();
         }
     }
     private async void Sonnet_Click(object sender, RoutedEventArgs e)
@@ -985,6 +987,7 @@ public partial class NotePad : Window, INotifyPropertyChanged
         catch (Exception ex)
         {
             LogLine("Error happened on new line generation:" + ex.ToString());
+            StopUIEvent();
         }
     }
 
@@ -1008,9 +1011,16 @@ public partial class NotePad : Window, INotifyPropertyChanged
         // Show save file dialog box
         if (dlg.ShowDialog() == true)
         {
-            currentFileName = dlg.FileName;
-            File.WriteAllText(currentFileName, txtNotepad.GetText());
-            this.Title = GetFileTitle();
+            try
+            {
+                currentFileName = dlg.FileName;
+                File.WriteAllText(currentFileName, txtNotepad.GetText());
+                this.Title = GetFileTitle();
+            }
+            catch (Exception ex)
+            {
+                LipikaMessageBox.Show(ex.Message);
+            }
         }
     }
 
@@ -1024,7 +1034,14 @@ public partial class NotePad : Window, INotifyPropertyChanged
         }
         else
         {
-            File.WriteAllText(currentFileName, txtNotepad.GetText());
+            try
+            {
+                File.WriteAllText(currentFileName, txtNotepad.GetText());
+            }
+            catch (Exception ex)
+            {
+                LipikaMessageBox.Show(ex.Message);
+            }
         }
     }
 
@@ -1113,6 +1130,7 @@ public partial class NotePad : Window, INotifyPropertyChanged
         catch (Exception ex)
         {
             LogLine("Error happened on : Custom Villanelle:" + ex.ToString());
+            StopUIEvent();
         }
     }
 
@@ -1155,6 +1173,7 @@ public partial class NotePad : Window, INotifyPropertyChanged
         catch (Exception ex)
         {
             LogLine("Error happened on : Sloka poetry:" + ex.ToString());
+            StopUIEvent();
         }
     }
 
@@ -1304,25 +1323,32 @@ public partial class NotePad : Window, INotifyPropertyChanged
         var dlg = new SaveFileDialog();
         if (dlg.ShowDialog() == true)
         {
-            var fileName = dlg.FileName;
-            // The file is opened in append mode with UTF-16 encoding, so exporting to an existing
-            // file adds a new header and word list after the old content.
-            using (var file = new System.IO.StreamWriter(fileName, true ,System.Text.Encoding.Unicode, 200))
+            try
             {
-                int l = 0;
-                var line = string.Format("Word,Tense,POS,Akshar,Sadhu");
-                file.WriteLine(line);
-                foreach (var item in words)
+                var fileName = dlg.FileName;
+                // The file is opened in append mode with UTF-16 encoding, so exporting to an existing
+                // file adds a new header and word list after the old content.
+                using (var file = new System.IO.StreamWriter(fileName, true ,System.Text.Encoding.Unicode, 200))
                 {
-                    l++;
-                    // Only the word is written per row although the header lists five columns; a
-                    // null word becomes an empty line.
-                    line = string.Format(item.Word ?? "");
+                    int l = 0;
+                    var line = string.Format("Word,Tense,POS,Akshar,Sadhu");
                     file.WriteLine(line);
+                    foreach (var item in words)
+                    {
+                        l++;
+                        // Only the word is written per row although the header lists five columns; a
+                        // null word becomes an empty line.
+                        line = item.Word ?? "";
+                        file.WriteLine(line);
+                    }
                 }
-            }
             
-            LipikaMessageBox.Show("Done.");
+                LipikaMessageBox.Show("Done.");
+            }
+            catch (Exception ex)
+            {
+                LipikaMessageBox.Show(ex.Message);
+            }
         }
     }
 

@@ -120,8 +120,8 @@ namespace ZaldaRo.Lipika.GUI
             StackPanel panel = tabMain.SelectedContent as StackPanel;
             if (panel.Name == "pnlBasic")
             {
-                SaveBasic();
-                ShowStatus("Basic saved.");
+                if (SaveBasic())
+                    ShowStatus("Basic saved.");
 
                 // The options are reloaded through Setup after writing, so later saves from other
                 // tabs write onto the reloaded object.
@@ -129,24 +129,24 @@ namespace ZaldaRo.Lipika.GUI
             }
             else if (panel.Name == "pnlKeyboard")
             {
-                SaveKeyboard();
-                ShowStatus("Keyboard saved.");
+                if (SaveKeyboard())
+                    ShowStatus("Keyboard saved.");
             }
             else if (panel.Name == "pnlGenerative")
             {
-                SaveGenerative();
-                ShowStatus("Generative saved.");
+                if (SaveGenerative())
+                    ShowStatus("Generative saved.");
             }
             else if (panel.Name == "pnlWordManager")
             {
-                SaveWordManager();
-                ShowStatus("WordManager saved.");
+                if (SaveWordManager())
+                    ShowStatus("WordManager saved.");
             }
             else
                 ShowStatus("No action defined.");
         }
 
-        private void SaveBasic()
+        private bool SaveBasic()
         {
             try
             {
@@ -168,15 +168,17 @@ namespace ZaldaRo.Lipika.GUI
                 // are not written.
                 ConfigOption.Write(configOption);
                 ShowStatus("Basic configuration written.");
+                return true;
             }
             catch (Exception ex)
             {
                 ShowStatus("Error in writing basic config : " + ex.Message);
                 Diagnostic.Console.WriteError(ex, true);
+                return false;
             }
 
         }
-        private void SaveWordManager()
+        private bool SaveWordManager()
         {
             try
             {
@@ -188,15 +190,17 @@ namespace ZaldaRo.Lipika.GUI
 
                 ConfigOption.Write(configOption);
                 ShowStatus("Basic configuration written.");
+                return true;
             }
             catch (Exception ex)
             {
                 ShowStatus("Error in writing basic config : " + ex.Message);
                 Diagnostic.Console.WriteError(ex, true);
+                return false;
             }
 
         }
-        private void SaveKeyboard()
+        private bool SaveKeyboard()
         {
             try
             {
@@ -216,15 +220,17 @@ namespace ZaldaRo.Lipika.GUI
 
                 ConfigOption.Write(configOption);
                 ShowStatus("Keyboard configuration written.");
+                return true;
             }
             catch (Exception ex)
             {
                 ShowStatus("Error in writing Keyboard config : " + ex.Message);
                 Diagnostic.Console.WriteError(ex, true);
+                return false;
             }
 
         }
-        private void SaveGenerative()
+        private bool SaveGenerative()
         {
             try
             {
@@ -243,11 +249,13 @@ namespace ZaldaRo.Lipika.GUI
 
                 ConfigOption.Write(configOption);
                 ShowStatus("Generative configuration written.");
+                return true;
             }
             catch (Exception ex)
             {
                 ShowStatus("Error in writing Generative config : " + ex.Message);
                 Diagnostic.Console.WriteError(ex, true);
+                return false;
             }
 
         }

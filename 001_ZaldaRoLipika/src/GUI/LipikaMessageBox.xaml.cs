@@ -73,7 +73,7 @@ namespace ZaldaRo.Lipika.GUI
                 IntPtr hwnd = new WindowInteropHelper(this).Handle;
                 uint ownHandle = (uint)hwnd.ToInt32();
                 Setup.Instance.ContextWindowsRegistry.MyWindows.Add(ownHandle);
-                txtNotepad.AppendLine(_message);
+                SetMessage();
             }
             catch (Exception ex)
             {

@@ -41,14 +41,15 @@ namespace ZaldaRo.Lipika.GUI
 		{
 			try
 			{
-				// The message is shown whenever the copy returns without throwing. Errors go only
-				// to debug output.
+				// The message is shown whenever the copy returns without throwing; an error is
+				// shown in its place.
 				this.UpdateRepoFolder();
 				MessageBox.Show("Folder initiated, have not found any data file.");
 			}
 			catch( Exception ex)
 			{
 				Debug.WriteLine("Error in update :" + ex.Message);
+				MessageBox.Show("Error in update :" + ex.Message);
 			}
 		}
 

@@ -49,7 +49,7 @@ namespace ZaldaRo.Lipika.GUI
                         using (var io = System.IO.File.OpenRead(filename))
                         {
                             var archive = new ZipArchive(io);
-                            archive.ExtractToDirectory(db.DocumentRepository.RootDirectory);
+                            archive.ExtractToDirectory(db.DocumentRepository.RootDirectory, true);
                             MessageBox.Show("Update success:");
                         }
                     }

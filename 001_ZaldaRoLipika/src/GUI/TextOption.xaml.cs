@@ -52,9 +52,9 @@ namespace ZaldaRo.Lipika.GUI
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            if (string.IsNullOrEmpty(Config.SeedText))
+            if (string.IsNullOrEmpty(this.txtSeedText.Text))
             {
-                Config.SeedText = new  PoetryBuildConfig().SeedText;
+                this.txtSeedText.Text = new  PoetryBuildConfig().SeedText;
 
             }
         }

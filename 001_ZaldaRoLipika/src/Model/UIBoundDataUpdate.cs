@@ -26,14 +26,12 @@ namespace ZaldaRo.Lipika.Model
         }
 
         /// <summary>
-        /// The child list is gathered only on the first call and is reused by every later call,
-        /// whatever root is passed.
+        /// The child list is gathered anew from the given root on every call.
         /// </summary>
         public static void UpdateUIElement(this Panel root)
         {
             ChildControls c = new ChildControls();
-            if (controls == null)
-                controls =  c.GetChildren(root, 4);
+            controls =  c.GetChildren(root, 4);
             foreach(var o in controls)
             {
                 if (o is FrameworkElement)

@@ -1,14 +1,15 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
+using System.ComponentModel;
 
 namespace ZaldaRo.Lipika.Models
 {
     public class RangeEnabledObservableCollection<T> : ObservableCollection<T>
     {
         /// <summary>
-        /// Adds straight to the inner list, so no per-item events fire. One Reset follows, and
-        /// bindings reload the whole list. CheckReentrancy throws if this is called from inside a
+        /// Adds straight to the inner list, so no per-item events fire. Count, the indexer and one
+        /// Reset follow, and bindings reload the whole list. CheckReentrancy throws if this is called from inside a
         /// CollectionChanged handler.
         /// </summary>
         public void InsertRange(IEnumerable<T> items)
@@ -16,6 +17,8 @@ namespace ZaldaRo.Lipika.Models
             CheckReentrancy();
             foreach (var item in items)
                 this.Items.Add(item);
+            OnPropertyChanged(new PropertyChangedEventArgs("Count"));
+            OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
             OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
     }

@@ -94,6 +94,7 @@ namespace ZaldaRo.Lipika.Models
                 {
                     _Rank = value;
                     OnPropertyChanged("Rank");
+                    OnPropertyChanged("ForeColor");
                 }
             }
         }
@@ -148,7 +149,7 @@ namespace ZaldaRo.Lipika.Models
 
         public void SetSyllableCount(int count)
         {
-            this.Size = this.Word.Length;
+            this.Size = count;
         }
 
         /// <summary>

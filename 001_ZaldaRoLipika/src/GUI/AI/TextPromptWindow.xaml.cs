@@ -413,15 +413,22 @@ namespace ZaldaRo.Lipika.GUI.AI
 
         /// <summary>
         /// Text already in the poetry tab is returned as is. Generation runs only when the tab is
-        /// empty, and the window hides only once there is text. If generation throws, there is no
-        /// catch here.
+        /// empty, and the window hides only once there is text. If generation throws, the error is
+        /// shown and the window stays open.
         /// </summary>
         private async void btnOK_Click(object sender, RoutedEventArgs e)
         {
             this.GeneratedText = this.richPoetryText.GetText();
             if (string.IsNullOrEmpty(GeneratedText))
             {
-                this.GeneratedText = await this.WritePoetry();
+                try
+                {
+                    this.GeneratedText = await this.WritePoetry();
+                }
+                catch (Exception ex)
+                {
+                    LipikaMessageBox.Show(ex.Message);
+                }
             }
             if (!string.IsNullOrEmpty(GeneratedText))
             {
