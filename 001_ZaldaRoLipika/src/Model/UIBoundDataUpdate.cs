@@ -12,7 +12,6 @@ namespace ZaldaRo.Lipika.Model
     /// </summary>
     public static class UIBoundDataUpdateExtn
     {
-        static List<Object> controls;
         /// <summary>
         /// Has no effect on elements other than TextBox, or when Text has no binding.
         /// </summary>
@@ -31,7 +30,7 @@ namespace ZaldaRo.Lipika.Model
         public static void UpdateUIElement(this Panel root)
         {
             ChildControls c = new ChildControls();
-            controls =  c.GetChildren(root, 4);
+            List<Object> controls = c.GetChildren(root, 4);
             foreach(var o in controls)
             {
                 if (o is FrameworkElement)

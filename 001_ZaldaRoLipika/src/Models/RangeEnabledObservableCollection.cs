@@ -9,8 +9,8 @@ namespace ZaldaRo.Lipika.Models
     {
         /// <summary>
         /// Adds straight to the inner list, so no per-item events fire. Count, the indexer and one
-        /// Reset follow, and bindings reload the whole list. CheckReentrancy throws if this is called from inside a
-        /// CollectionChanged handler.
+        /// Reset follow, and bindings reload the whole list. CheckReentrancy throws if this is
+        /// called from inside a CollectionChanged handler.
         /// </summary>
         public void InsertRange(IEnumerable<T> items)
         {
