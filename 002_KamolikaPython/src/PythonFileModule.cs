@@ -94,8 +94,7 @@ namespace Kamolika.Python
         {
             try
             {
-                var output = CallPythonModule(pythonFileName, binder.Name, args);
-                result = output;
+                result = CallPythonModule(pythonFileName, binder.Name, args);
                 return true;
             }
             catch (Exception e) when (!(e is PythonException))

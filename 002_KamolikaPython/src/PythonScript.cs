@@ -56,7 +56,7 @@ namespace Kamolika.Python
                     try
                     {
                         var absPath = new DirectoryInfo(absoluteVirtualEnvironmentPath);
-                        var virtualenv_path = Path.Combine(absPath.FullName);
+                        var virtualenv_path = absPath.FullName;
                         string sPath = System.Environment.GetEnvironmentVariable("PATH");
 
                         //classic windoows
@@ -122,7 +122,7 @@ namespace Kamolika.Python
                     using (var scope = Py.CreateScope())
                     {
                         scope.Import("requests");
-                        scope.Set(parameterName, (parameter).ToPython());
+                        scope.Set(parameterName, parameter.ToPython());
                         scope.Exec(pycode);
                         returnedVariable = scope.Get<object>(returnedVariableName);
                     }
@@ -177,8 +177,7 @@ namespace Kamolika.Python
                 PyObject ps = CreateModuleFromFile(fullFileName);
                 // A null or empty args becomes a zero-argument call.
                 PyObject[] arguments = args != null && args.Length > 0 ? args.Select(x => x.ToPython()).ToArray() : new PyObject[] { };
-                var gc = ps.InvokeMethod(functionName, arguments);
-                return gc;
+                return ps.InvokeMethod(functionName, arguments);
             }
         }
 
