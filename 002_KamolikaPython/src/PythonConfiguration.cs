@@ -8,10 +8,10 @@ namespace Kamolika.Python
     {
         private const string envfullpath = @"D:\Release\HOSTING\PythonEnv\venv";
 
-        private const string pthondll = @"C:\PC\Python38\python38.dll";
+        private const string pythondll = @"C:\PC\Python38\python38.dll";
 
-        public string LocationOfPythonDLLInTheDisk { get; set; } = @"C:\PC\Python38\python38.dll";
-        public string EnvironmentPath { get; set; } = @"D:\Release\HOSTING\PythonEnv\venv";
+        public string LocationOfPythonDLLInTheDisk { get; set; } = pythondll;
+        public string EnvironmentPath { get; set; } = envfullpath;
 
         public static bool IsPythonRuntimeInitialized { get; set; } = false;
 

@@ -13,10 +13,10 @@ namespace Kamolika.Python.Configuration
         {
 
         }
-        public KeyMap(string v1, object v2)
+        public KeyMap(string name, object value)
         {
-            Name = v1;
-            Value = v2;
+            Name = name;
+            Value = value;
         }
 
         private string _Name;

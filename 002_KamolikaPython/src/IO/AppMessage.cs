@@ -61,9 +61,9 @@ namespace Kamolika.Python.IO
         }
 
         public static void Clear() { 
-            foreach (var ss in ProgressTracker)
+            foreach (var entry in ProgressTracker)
             {
-                ss.Value?.Dispose();
+                entry.Value?.Dispose();
             }
             ProgressTracker.Clear();
         }
@@ -80,10 +80,10 @@ namespace Kamolika.Python.IO
             }
             else
             {
-                var pr = new TimeProgress();
-                pr.Start();
-                ProgressTracker[name] = pr;
-                return pr;
+                var progress = new TimeProgress();
+                progress.Start();
+                ProgressTracker[name] = progress;
+                return progress;
             }
         }
 

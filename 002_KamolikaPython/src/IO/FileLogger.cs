@@ -12,9 +12,9 @@ namespace Kamolika.Python.IO
     {
         string path;
 
-        public FileLoggerProvider(string _path)
+        public FileLoggerProvider(string path)
         {
-            path = _path;
+            this.path = path;
         }
         public ILogger CreateLogger(string categoryName)
         {

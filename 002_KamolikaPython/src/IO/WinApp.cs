@@ -51,22 +51,22 @@ namespace Kamolika.Python.IO
             using (var loggerFactory = LoggerFactory.Create(builder => {
             }))
             {
-                var logfFile = Path.Combine(logPath, "logs");
-                if (!Directory.Exists(logfFile))
+                var logFolder = Path.Combine(logPath, "logs");
+                if (!Directory.Exists(logFolder))
                 {
-                    Directory.CreateDirectory(logfFile);
+                    Directory.CreateDirectory(logFolder);
                 }
 
-                logfFile = Path.Combine(logfFile, name);
-                if (!Directory.Exists(logfFile))
+                logFolder = Path.Combine(logFolder, name);
+                if (!Directory.Exists(logFolder))
                 {
-                    Directory.CreateDirectory(logfFile);
+                    Directory.CreateDirectory(logFolder);
                 }
 
                 // AppendFile and ReadFile resolve relative names against this folder.
-                LogPath = logfFile;
+                LogPath = logFolder;
 
-                loggerFactory.AddFile(logfFile);
+                loggerFactory.AddFile(logFolder);
                 var logger = loggerFactory.CreateLogger(name);
                 logger.LogInformation("Hello World! Logging is {Description}.", "Started logging....");
                 return logger;
