@@ -16,10 +16,10 @@ namespace ZaldaRo.Lipika.Model
     {
         private string word;
         private string text;
-        private string postion;
+        private string position;
         private string status;
-        private string email;
-        private string mob;
+        private string userName;
+        private string mobile;
         private string selectedSuggestion;
         private string selectedNextWord;
         private string selectedPreviousWord;
@@ -61,16 +61,13 @@ namespace ZaldaRo.Lipika.Model
             return text;            
         }
         #region Properties
-        /// <summary>
-        /// The user name is kept in the field named email.
-        /// </summary>
         public string UserName { 
-            get => email; 
+            get => userName; 
             set                
             {
-                if (email != value)
+                if (userName != value)
                 {
-                    email = value;
+                    userName = value;
                     OnPropertyChanged("UserName");
                 }
             } }
@@ -91,11 +88,11 @@ namespace ZaldaRo.Lipika.Model
                     OnPropertyChanged("IsLoggedIn");
                 }
             } }
-        public string Mobile { get => mob; set
+        public string Mobile { get => mobile; set
             {
-                if (mob != value)
+                if (mobile != value)
                 {
-                    mob = value;
+                    mobile = value;
                     OnPropertyChanged("Mobile");
                 }
             } }
@@ -125,17 +122,14 @@ namespace ZaldaRo.Lipika.Model
                 }
             }
         }
-        /// <summary>
-        /// The backing field is spelled postion, but the notification name is "Position".
-        /// </summary>
         public string Position
         {
-            get => postion;
+            get => position;
             set
             {
-                if (postion != value)
+                if (position != value)
                 {
-                    postion = value;
+                    position = value;
                     OnPropertyChanged("Position");
                 }
             }

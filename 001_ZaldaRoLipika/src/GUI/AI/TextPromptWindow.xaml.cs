@@ -55,10 +55,10 @@ namespace ZaldaRo.Lipika.GUI.AI
         }
 
         /// <summary>
-        /// Despite the name, this runs synchronously on the UI thread. The context is disposed
-        /// before FillTree runs, so the tree holds detached PromptText entities.
+        /// Runs on the UI thread. The context is disposed before FillTree runs, so the tree holds
+        /// detached PromptText entities.
         /// </summary>
-        void LoadDataAsync()
+        void LoadData()
         {
             List<PromptText> list = new List<PromptText>();
             using (var db = new SQLiteDbContext())
@@ -121,15 +121,14 @@ namespace ZaldaRo.Lipika.GUI.AI
                 // treePrompt after the clear.
                 var item = treePrompt.Items.GetItemAt(0) as TreeViewItem;
 
-                var items = item.Items as ItemCollection;
                 var userItem = GetTreeViewItem(data, data.UserName, "010.png");
 
-                (items).Add(userItem);
+                item.Items.Add(userItem);
 
                 foreach (var d in data.Prompts)
                 {
                     var actionItem = GetTreeViewItem(d, d.Name, "072.png");
-                    (userItem.Items as ItemCollection).Add(actionItem);
+                    userItem.Items.Add(actionItem);
                     // Double-click loads the prompt the same way selection does. MouseDoubleClick
                     // is routed up through ancestor items, so e.Source is checked rather than the
                     // item this handler is attached to.
@@ -209,7 +208,7 @@ namespace ZaldaRo.Lipika.GUI.AI
                 this.richPromptText.Document.Blocks.Clear();
                 this.richPoetryText.Document.Blocks.Clear();
                 this.richPromptText.AppendText(this.SeedText);
-                this.LoadDataAsync();
+                this.LoadData();
             }
             catch (Exception ex)
             {
@@ -260,7 +259,7 @@ namespace ZaldaRo.Lipika.GUI.AI
             try
             {
                 StartUIEvent();
-                this.LoadDataAsync();
+                this.LoadData();
             }
             catch (Exception ex)
             {
