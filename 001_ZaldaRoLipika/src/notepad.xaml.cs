@@ -296,7 +296,7 @@ public partial class NotePad : Window, INotifyPropertyChanged
     {
         Task.Run(() =>
         {
-            DispatcherOperation op = Dispatcher.BeginInvoke(DispatcherPriority.Background,
+            Dispatcher.BeginInvoke(DispatcherPriority.Background,
             new Action(() =>
             {
                 try
@@ -843,8 +843,8 @@ public partial class NotePad : Window, INotifyPropertyChanged
             if (closedByOK == false) return;
             Buildconfig = option.Config;
             StartUIEvent();
-            var _kamolika = new Poetry.LocalKamolika(Setup.Instance.WordManager);
-            var poem = await _kamolika.WritePoem(Buildconfig).ConfigureAwait(true);
+            var kamolika = new Poetry.LocalKamolika(Setup.Instance.WordManager);
+            var poem = await kamolika.WritePoem(Buildconfig).ConfigureAwait(true);
 
                 // StopUIEvent runs inside the queued action; if WritePoem throws, the catch stops
                 // the progress bar.
@@ -867,8 +867,8 @@ public partial class NotePad : Window, INotifyPropertyChanged
         {
             StartUIEvent();
             string seed = this.txtNotepad.GetText();
-            var _kamolika = new Poetry.LocalKamolika(Setup.Instance.WordManager);
-            var poem = await _kamolika.WriteSonnet(seed).ConfigureAwait(true);
+            var kamolika = new Poetry.LocalKamolika(Setup.Instance.WordManager);
+            var poem = await kamolika.WriteSonnet(seed).ConfigureAwait(true);
             WritePoem(poem.Lines.ToList());
 
         }
@@ -904,7 +904,7 @@ public partial class NotePad : Window, INotifyPropertyChanged
         LogLine("কবিতার-কঃ  অনামিকা সেন ***");
         LogLine(Environment.NewLine);
 
-        lines.ToList().
+        lines.
             ForEach(x =>
         {
             LogLine(x.Representation);
@@ -916,7 +916,7 @@ public partial class NotePad : Window, INotifyPropertyChanged
         WriteLine("কবিতার-কঃ  অনামিকা সেন ");
         WriteLine("-----------------------------");
         WriteLine(Environment.NewLine);
-        lines.ToList().
+        lines.
            ForEach(x =>
            {
                WriteLine(x.Representation);
@@ -971,8 +971,8 @@ public partial class NotePad : Window, INotifyPropertyChanged
             // from one line unless the options dialog changes it.
             Buildconfig.LineCount = 1;
             string lastline = this.txtNotepad.GetCurrentLine();
-            var _kamolika = new Poetry.LocalKamolika(Setup.Instance.WordManager);
-            var poem = await _kamolika.WriteNextLine(Buildconfig, lastline).ConfigureAwait(true);
+            var kamolika = new Poetry.LocalKamolika(Setup.Instance.WordManager);
+            var poem = await kamolika.WriteNextLine(Buildconfig, lastline).ConfigureAwait(true);
             ThreadSafe(new Action(() =>
             {
                 foreach (var line in poem.Lines)
@@ -1104,8 +1104,8 @@ public partial class NotePad : Window, INotifyPropertyChanged
         try
         {
             StartUIEvent();
-            var _kamolika = new Poetry.LocalKamolika(Setup.Instance.WordManager);
-            var poem = await _kamolika.WriteVillanelle(this.txtNotepad.GetText()).ConfigureAwait(true);
+            var kamolika = new Poetry.LocalKamolika(Setup.Instance.WordManager);
+            var poem = await kamolika.WriteVillanelle(this.txtNotepad.GetText()).ConfigureAwait(true);
             ThreadSafe(new Action(() =>
             {
                 foreach (var line in poem.LineRhymeScheme)
@@ -1148,8 +1148,8 @@ public partial class NotePad : Window, INotifyPropertyChanged
             slokconfig.RhymeSheme = "";
             slokconfig.MinimumAntomil = 2;
             slokconfig.SeedText = this.txtNotepad.GetText();
-            var _kamolika = new Poetry.LocalKamolika(Setup.Instance.WordManager);
-            var poem = await _kamolika.WriteTwoLiner(slokconfig).ConfigureAwait(true);
+            var kamolika = new Poetry.LocalKamolika(Setup.Instance.WordManager);
+            var poem = await kamolika.WriteTwoLiner(slokconfig).ConfigureAwait(true);
 
             ThreadSafe(new Action(() =>
             {
@@ -1294,8 +1294,8 @@ public partial class NotePad : Window, INotifyPropertyChanged
     {
         try
         {
-            var _kamolika = new Poetry.LocalKamolika(Setup.Instance.WordManager);
-            var poem = await _kamolika.WriteRubix().ConfigureAwait(true);
+            var kamolika = new Poetry.LocalKamolika(Setup.Instance.WordManager);
+            var poem = await kamolika.WriteRubix().ConfigureAwait(true);
             ThreadSafe(new Action(() =>
             {
                 foreach (var line in poem.Lines)
@@ -1330,12 +1330,10 @@ public partial class NotePad : Window, INotifyPropertyChanged
                 // file adds a new header and word list after the old content.
                 using (var file = new System.IO.StreamWriter(fileName, true ,System.Text.Encoding.Unicode, 200))
                 {
-                    int l = 0;
-                    var line = string.Format("Word,Tense,POS,Akshar,Sadhu");
+                    var line = "Word,Tense,POS,Akshar,Sadhu";
                     file.WriteLine(line);
                     foreach (var item in words)
                     {
-                        l++;
                         // Only the word is written per row although the header lists five columns; a
                         // null word becomes an empty line.
                         line = item.Word ?? "";
@@ -1362,9 +1360,9 @@ public partial class NotePad : Window, INotifyPropertyChanged
             // The current line is echoed into the text before this check, so an empty line still
             // adds the ":" marker and then stops.
             if (string.IsNullOrEmpty(lastline)) return;
-            var slokconfig = Buildconfig.Clone();
-            var _kamolika = new Poetry.LocalKamolika(Setup.Instance.WordManager);
-            var todaysPoem = await _kamolika.WritePoem(slokconfig).ConfigureAwait(true);
+            var config = Buildconfig.Clone();
+            var kamolika = new Poetry.LocalKamolika(Setup.Instance.WordManager);
+            var todaysPoem = await kamolika.WritePoem(config).ConfigureAwait(true);
             WriteLine(todaysPoem.GetText());
 
         }

@@ -168,7 +168,7 @@ namespace ZaldaRo.Lipika.GUI
                     Character = c.ToString(),
                     Name = "char_" + c.ToString(),
                     IntValue = i,
-                    HexaValue = ((int)c).ToString("X4")
+                    HexaValue = i.ToString("X4")
                 });
             }
             return items;

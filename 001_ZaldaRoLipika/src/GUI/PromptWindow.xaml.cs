@@ -129,7 +129,7 @@ namespace ZaldaRo.Lipika.GUI
                 string processedText = "";
                 if (Setup.Instance.IsAISupported())
                 {
-                    string plainTextAsPassedByUser = InputString.ToString();
+                    string plainTextAsPassedByUser = InputString;
                     LanguageOption src = cmbLanguageSource.SelectedItem as LanguageOption;
                     LanguageOption dest = cmbLanguageTarget.SelectedItem as LanguageOption;
                     TemplateOption template = Templates.Where(x => x.Name == templateName).FirstOrDefault();
@@ -137,7 +137,7 @@ namespace ZaldaRo.Lipika.GUI
                     // Templates has no "Blog" entry, so the menu names map to "Poetry", "Article",
                     // "Facebook" and "Generic"; a templateName not in the list leaves template
                     // null and the exception text is appended to the notepad.
-                    string promptText = template.Template.ToString().Trim();
+                    string promptText = template.Template.Trim();
                     string generatedText = promptText;
                     // The prompt is always sent to the model in English, so a non-English source
                     // is translated first and the reply translated back below.
@@ -160,8 +160,7 @@ namespace ZaldaRo.Lipika.GUI
                     processedText = generatedText.ToString();
                     if (dest.LanguageCode != "en")
                     {
-                        string translated = await controller.TranslateByLibraryAsync(generatedText, "en", dest.LanguageCode);
-                        processedText = translated.ToString();
+                        processedText = await controller.TranslateByLibraryAsync(generatedText, "en", dest.LanguageCode);
                     }
                     // If SelectedContext were null, the null-conditional would yield a null Task
                     // and await would throw; the check at the top of the method rules that out.
