@@ -61,9 +61,9 @@ namespace ZaldaRo.Lipika
                     // StartUp must have run on Setup.Instance first. Otherwise Config is null and
                     // the error ends in the message box.
                     var corpus = Setup.Instance.Config.GetSetting("CorpusLocation");
-                    var ws = Setup.Instance.Config.GetSetting("Workspace");
+                    var workspace = Setup.Instance.Config.GetSetting("Workspace");
                     var nativeManager = new NativeFactoryManager();
-                    this.WordManager = nativeManager.CreateWordManager(corpus, ws);
+                    this.WordManager = nativeManager.CreateWordManager(corpus, workspace);
                     ((ZaldaRo.ML.Data.WordManager)this.WordManager).ReadSpeller();
                 }
                 catch (Exception ex)
@@ -81,15 +81,11 @@ namespace ZaldaRo.Lipika
         /// </summary>
         public bool IsAISupported()
         {
-            var config= Instance.Config.GetBoolean(global::Lipika.NET48.Keyboard.GUI.SettingConstant.Generative.AIEnabled);
-
-            return config;
+            return Instance.Config.GetBoolean(global::Lipika.NET48.Keyboard.GUI.SettingConstant.Generative.AIEnabled);
         }
         public bool IsTestEnabled()
         {
-            var config = Instance.Config.GetBoolean(global::Lipika.NET48.Keyboard.GUI.SettingConstant.Generative.TestEnabled);
-
-            return config;
+            return Instance.Config.GetBoolean(global::Lipika.NET48.Keyboard.GUI.SettingConstant.Generative.TestEnabled);
         }
 
     }

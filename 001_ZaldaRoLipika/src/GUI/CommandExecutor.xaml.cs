@@ -90,15 +90,15 @@ namespace ZaldaRo.Lipika.GUI
         /// </summary>
         private void StartWordServerIfNotStarted()
         {
-            Task t = Task.Run(() =>
+            Task.Run(() =>
             {
                
-                var d = config.ZaldaRoServiceUrl;
+                var folder = config.ZaldaRoServiceUrl;
                 process = new System.Diagnostics.Process();
                 // ZaldaRoServiceUrl is used as a folder path: it is both the script folder and
                 // the working directory.
-                process.StartInfo = new System.Diagnostics.ProcessStartInfo("python.exe", d + @"\app.py");
-                process.StartInfo.WorkingDirectory = d;
+                process.StartInfo = new System.Diagnostics.ProcessStartInfo("python.exe", folder + @"\app.py");
+                process.StartInfo.WorkingDirectory = folder;
                 process.StartInfo.UseShellExecute = false;
               
                 process.Start();

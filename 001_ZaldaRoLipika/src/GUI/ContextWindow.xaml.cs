@@ -61,14 +61,14 @@ namespace ZaldaRo.Lipika.GUI
 				bool spaceIncluded = this.chkSpaceIncluded.IsChecked.GetValueOrDefault();
                 this.txtConsole.AppendTextThreadSafe(Environment.NewLine);
                 // Searches one size only, taken from the Size box.
-                var x = wordManager.GetRhymingWords(word, new int[1] { size });
+                var rhymes = wordManager.GetRhymingWords(word, new int[1] { size });
 
-				foreach (var y in x)
+				foreach (var rhyme in rhymes)
 				{
 					// Hides results ranked below the slider value, which is a whole number from 0
 					// to 10. Example: slider 3 shows a rank of 5 and hides a rank of 2.
-					if (y.Rank >= rank)
-						this.txtConsole.AppendTextThreadSafe(Environment.NewLine + y.Word + " =>" + y.Rank);
+					if (rhyme.Rank >= rank)
+						this.txtConsole.AppendTextThreadSafe(Environment.NewLine + rhyme.Word + " =>" + rhyme.Rank);
 
 				}
 			}
@@ -107,8 +107,7 @@ namespace ZaldaRo.Lipika.GUI
 
 		private void txtConsole_KeyUp(object sender, KeyEventArgs e)
 		{
-			string x = this.txtConsole.GetCurrentWord();
-			this.selectedWord = x;
+			this.selectedWord = this.txtConsole.GetCurrentWord();
         }
 
 		private void txtConsole_SelectionChanged(object sender, RoutedEventArgs e)
@@ -122,8 +121,7 @@ namespace ZaldaRo.Lipika.GUI
 			// kept for the double-click handler.
 			if(e.ClickCount < 2)
 			{
-                string x = this.txtConsole.GetCurrentWord();
-                this.selectedWord = x;
+                this.selectedWord = this.txtConsole.GetCurrentWord();
             }
 		}
 

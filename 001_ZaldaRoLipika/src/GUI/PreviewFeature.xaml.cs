@@ -21,7 +21,7 @@ namespace ZaldaRo.Lipika.GUI
         {
             Task.Run(() =>
             {
-                var context = this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, new Action(() =>
+                this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, new Action(() =>
                 {
                     try
                     {
@@ -40,12 +40,12 @@ namespace ZaldaRo.Lipika.GUI
             try
             {
                 var localKamolika = new ZaldaRo.ML.Poetry.LocalKamolika(Setup.Instance.WordManager);
-                var p = await localKamolika.WriteRubix();
-                var text = p.Lines;
+                var poem = await localKamolika.WriteRubix();
+                var lines = poem.Lines;
 
                 UpdateModelView(() => {
 
-                    foreach (var line in text)
+                    foreach (var line in lines)
                     {
                         txtNotepad.AppendLine(line.Representation);
                     }

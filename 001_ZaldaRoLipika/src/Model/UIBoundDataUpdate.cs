@@ -15,7 +15,7 @@ namespace ZaldaRo.Lipika.Model
         /// <summary>
         /// Has no effect on elements other than TextBox, or when Text has no binding.
         /// </summary>
-        public static void UpdateUITextBox1(this FrameworkElement element)
+        public static void UpdateUITextBox(this FrameworkElement element)
         {
             if(element is TextBox)
             {
@@ -70,7 +70,7 @@ namespace ZaldaRo.Lipika.Model
         private void GetChildControls(Visual p_vParent, int p_nLevel)
         {
             int nChildCount = VisualTreeHelper.GetChildrenCount(p_vParent);
-            for (int nChildIndex = 0; nChildIndex <= ((int)nChildCount - 1); nChildIndex++)
+            for (int nChildIndex = 0; nChildIndex <= (nChildCount - 1); nChildIndex++)
             {
                 Visual vChild = (Visual)VisualTreeHelper.GetChild(p_vParent, nChildIndex);
                 lstChildren.Add( vChild);

@@ -64,17 +64,17 @@ namespace ZaldaRo.Lipika.GUI.Controls
 				// skips rhyme.
 				if (toRhyme == false)
 				{
-					var rankes = await _manager.SearchWordsByPrefixSuffixSize(
+					var words = await _manager.SearchWordsByPrefixSuffixSize(
 						given: "",
 						prefix,suffix,
 						size: sizes.ToArray(), take: 100);
 
-					rankes.ForEach(x => LikeWordList.Add(x));
+					words.ForEach(x => LikeWordList.Add(x));
 				} else
 				{
-					var rankes = await _manager.SearchWordsByPrefixSuffixSizeRhyme(word, prefix, suffix, sizes.ToArray(), take: 100);
+					var words = await _manager.SearchWordsByPrefixSuffixSizeRhyme(word, prefix, suffix, sizes.ToArray(), take: 100);
 					
-					rankes.ForEach(x => LikeWordList.Add(x));
+					words.ForEach(x => LikeWordList.Add(x));
 				}
 
 				lstWords.ItemsSource = LikeWordList;

@@ -17,15 +17,15 @@ namespace Lipika.NET48.Keyboard.GUI
 
         private void btnWordTest_Click(object sender, RoutedEventArgs e)
         {
-            string Bengali = "বানলা";
+            string bengali = "বানলা";
             // Direct cast throws if the registered word manager is not a WordManager.
             WordManager wordManager = (WordManager)Setup.Instance.WordManager;
-            Dictionary<string, int> words = wordManager.GetSpellCombinationWords(Bengali, 1);
-            foreach (var Word in words)
+            Dictionary<string, int> words = wordManager.GetSpellCombinationWords(bengali, 1);
+            foreach (var word in words)
             {
-                string correct = wordManager.Akadamy.Keys.Contains(Word.Key) ? "Correct" : "InCorrect";
+                string correct = wordManager.Akadamy.Keys.Contains(word.Key) ? "Correct" : "InCorrect";
 
-                XZen.Core.Diagnostic.Console.WriteLine(Bengali + " => " + Word.Key + " ||  " + correct);
+                XZen.Core.Diagnostic.Console.WriteLine(bengali + " => " + word.Key + " ||  " + correct);
                 // Appends without clearing, so repeated clicks pile up results. The box gets only
                 // the verdict, while the console line also carries the word.
                 txtOutput.Text += System.Environment.NewLine + correct;
@@ -35,15 +35,15 @@ namespace Lipika.NET48.Keyboard.GUI
         {
             // Cleared first, unlike the Test button, so the box holds only this run's verdicts.
             txtOutput.Text = "";
-            string Bengali = "সিদুর";
+            string bengali = "সিদুর";
             WordManager wordManager = (WordManager)Setup.Instance.WordManager;
-            Dictionary<string, int> words = wordManager.GetSpellCombinationWords(Bengali, 1);
+            Dictionary<string, int> words = wordManager.GetSpellCombinationWords(bengali, 1);
 
-            List<XZen.Blogger.Models.LikeWord> suggestedWords = wordManager.GetSpellSuggestion(Bengali, 50, 6);
-            foreach (var Word in suggestedWords)
+            List<XZen.Blogger.Models.LikeWord> suggestedWords = wordManager.GetSpellSuggestion(bengali, 50, 6);
+            foreach (var word in suggestedWords)
             {
-                string correct = wordManager.Akadamy.Keys.Contains(Word.Word) ? "Correct" : "InCorrect";
-                XZen.Core.Diagnostic.Console.WriteLine(Word.Word + " => " + Word.Rank + " ||  " + correct);
+                string correct = wordManager.Akadamy.Keys.Contains(word.Word) ? "Correct" : "InCorrect";
+                XZen.Core.Diagnostic.Console.WriteLine(word.Word + " => " + word.Rank + " ||  " + correct);
                 txtOutput.Text += System.Environment.NewLine + correct;
             }
         }
