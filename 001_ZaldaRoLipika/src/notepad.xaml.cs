@@ -583,8 +583,8 @@ public partial class NotePad : Window, INotifyPropertyChanged
             // entry gets one log line.
             seed.Split(" ").ToList().ForEach(w =>
             {
-                int c = Setup.Instance.WordManager.GetAksharCount(w);
-                string line = "The word " + w + " has " + c.ToString() + " Akshar";
+                int count = Setup.Instance.WordManager.GetAksharCount(w);
+                string line = "The word " + w + " has " + count.ToString() + " Akshar";
                 lines.Add(line);
             });
             lines.ForEach(x =>

@@ -90,15 +90,15 @@ namespace ZaldaRo.Lipika.GUI
                 string word = this.txtWord.Text;
                 string wordWith = this.txtWith.Text;
                 this.txtConsole.AppendTextThreadSafe(Environment.NewLine);
-                var m = this.Manager.TestRhymingWords(word, wordWith);
-                if (m > 0)
+                var rhymeRank = this.Manager.TestRhymingWords(word, wordWith);
+                if (rhymeRank > 0)
                 {
-                    this.txtConsole.AppendTextThreadSafe(Environment.NewLine + " Match Found:" + word + " ranks [" + m + "] with " + wordWith);
+                    this.txtConsole.AppendTextThreadSafe(Environment.NewLine + " Match Found:" + word + " ranks [" + rhymeRank + "] with " + wordWith);
                     this.txtConsole.AppendTextThreadSafe(Environment.NewLine);
                 }
                 else
                 {
-                    this.txtConsole.AppendTextThreadSafe(Environment.NewLine + " Match not Found:" + word + " ranks [" + m + "] with " + wordWith);
+                    this.txtConsole.AppendTextThreadSafe(Environment.NewLine + " Match not Found:" + word + " ranks [" + rhymeRank + "] with " + wordWith);
                     this.txtConsole.AppendTextThreadSafe(Environment.NewLine);
                 }
             }

@@ -29,8 +29,8 @@ namespace ZaldaRo.Lipika.Model
         /// </summary>
         public static void UpdateUIElement(this Panel root)
         {
-            ChildControls c = new ChildControls();
-            List<Object> controls = c.GetChildren(root, 4);
+            ChildControls childControls = new ChildControls();
+            List<Object> controls = childControls.GetChildren(root, 4);
             foreach(var o in controls)
             {
                 if (o is FrameworkElement)

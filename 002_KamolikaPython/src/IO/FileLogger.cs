@@ -73,12 +73,12 @@ namespace Kamolika.Python.IO
                     // already exist, or AppendAllText throws.
                     var path = Path.Combine(filePath, $"{DateTime.Now.ToString("yyyy-MM-dd")}_log.txt");
                     var line = Environment.NewLine;
-                    var er = "";
+                    var error = "";
                     // For an exception, the type, message and stack trace follow the formatted
                     // line, each ending in a newline.
-                    if (exception != null) er = line + exception?.GetType()?.ToString() + ": " + exception?.Message + line +exception?.StackTrace+ line ;
+                    if (exception != null) error = line + exception?.GetType()?.ToString() + ": " + exception?.Message + line +exception?.StackTrace+ line ;
                     File.AppendAllText(path,
-                        $"{logLevel.ToString()}: {DateTime.Now.ToString()} { formatter(state, exception)}" + line+er);
+                        $"{logLevel.ToString()}: {DateTime.Now.ToString()} { formatter(state, exception)}" + line+error);
                 }
 
             }
